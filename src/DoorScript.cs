@@ -1,0 +1,81 @@
+using UnityEngine;
+
+public class DoorScript : MonoBehaviour {
+
+    Animator anim;
+    P_Raycast pRay;
+    Transform neighbor;
+
+    float distance;
+    float neighborDistance;
+
+    bool doorOpen;
+    bool waitBool = true;
+    float timer;
+    bool timerDown;
+    AudioSource audioS;
+    public AudioClip doorSound;
+
+    void Start () {
+        audioS = GetComponent<AudioSource>();
+        neighbor = GameObject.Find("Neighbor").GetComponent<Transform>();
+        pRay = FindObjectOfType<P_Raycast>();
+        anim = GetComponent<Animator>();
+        timer = 0;
+     
+    }
+	
+
+	void Update () {
+
+        distance = Vector3.Distance(transform.position, pRay.transform.position);
+        neighborDistance = Vector3.Distance(transform.position, neighbor.position);
+
+        if (Input.GetKeyDown(KeyCode.E) && distance <= 3.7f && pRay.hit.transform.tag == "Door" && waitBool || waitBool && neighborDistance <= 3f && timer <= 0 || CnControls.CnInputManager.GetButtonDown("take") && distance <= 3.7f && pRay.hit.transform.tag == "Door" && waitBool || waitBool && neighborDistance <= 3f && timer <= 0)
+        {
+            timer = 3;
+            DoorControl();
+            waitBool = false;
+            timerDown = true;
+        }
+        if (timerDown)
+        {
+            timer -= Time.deltaTime; 
+        }
+        if (timer < 0)
+        {
+            timerDown = false;
+        }
+    }
+
+    void DoorControl()
+    {
+        if (!doorOpen)
+        {
+            anim.SetTrigger("open");
+            Invoke("boolControl", 1f);
+        }
+        else
+        {
+            anim.SetTrigger("close");
+            Invoke("boolControl", 1f);
+        }
+        if (distance <= 8)
+        {
+            audioS.PlayOneShot(doorSound, 1f);
+        }
+    }
+    void boolControl()
+    {
+        if (!doorOpen)
+        {
+            waitBool = true;
+            doorOpen = true;
+        }
+        else
+        {
+            waitBool = true;
+            doorOpen = false;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class PlaceholderSc : MonoBehaviour {
+    public string objName;
+    public bool Added;
+    void Start () {
+        Added = false;
+	}
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if(other.gameObject.name == objName)
+        {
+            Added = true;
+        }
+        else
+        {
+            Added = false;
+        }
+    }
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.gameObject.name == objName)
+        {
+            Added = false;
+        } 
+    }
+}
