@@ -32,6 +32,13 @@ static class Play
     /// <summary>Turns right by the given degrees (a multiple of 2) in one frame.</summary>
     public static void Turn(float degrees) => Do($"axis mX {degrees / 2}", "wait", "axis mX 0");
 
+    /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
+    public static void Until(Func<bool> condition, float seconds)
+    {
+        for (int frame = 0; frame < seconds * 50 && !condition(); frame++) Do("wait");
+        Xunit.Assert.True(condition());
+    }
+
     public static string Printed => printed.ToString();
     public static int Count(string line) => Printed.Split('\n').Count(l => l.TrimEnd().EndsWith(" " + line));
     public static GameObject Get(string name) => Scenes.Objects[name];
