@@ -146,7 +146,7 @@ public static class Scenes
         elevator.engineAudio = Make("EngineAudio", -4, 1, 10);
         elevator.fence = Make("Fence", 1.7f, 1.05f, 10, cabin).Box(2.7f, 2, 0.1f);
         elevator.greenbuttonUp = Make("GreenButtonUp", 0, 1.65f, 13.8f, cabin).Box(0.3f, 0.3f, 0.2f);
-        elevator.greenbuttonDown = Make("GreenButtonDown", 3.6f, 1.65f, 12, cabin).Box(0.2f, 0.3f, 0.3f);
+        elevator.greenbuttonDown = Make("GreenButtonDown", 2.5f, 1.65f, 12, cabin).Box(0.2f, 0.3f, 0.3f);
         (elevator.start, elevator.stop, elevator.movement, elevator.engine) = (Clip("start"), Clip("stop"), Clip("movement", 3), Clip("engine"));
         Make("SecondFloor", 1.7f, 5.17f, 19).Box(8, 0.1f, 10);
         var puzzle = Make("PuzzleButton", 0, 6, 21).Box(1, 1, 0.3f).With<secondFloorPuzzle>();
