@@ -1,10 +1,11 @@
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 using static Play;
 
 public class GunAndElevatorTests
 {
-    static int Bullets => UnityEngine.Object.FindObjectsOfType<Rigidbody>().Count(r => r.name == "Bullet(Clone)");
+    static int Bullets => Object.FindObjectsOfType<Rigidbody>().Count(r => r.name == "Bullet(Clone)");
 
     [Fact]
     public void ShotgunPicksUpFiresWhileAmmoLastsAndThrows()
