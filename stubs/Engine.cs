@@ -33,7 +33,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object =>
-            World.Active().SelectMany(g => g.components).OfType<T>().ToArray();
+            World.All<T>().ToArray();
     }
 
     public class GameObject : Object
@@ -394,7 +394,7 @@ namespace UnityEngine.EventSystems
         /// behaviour that has it. False when no button is wired to it.</summary>
         public static bool Click(string method)
         {
-            var target = World.Behaviours().FirstOrDefault(b => b.GetType().GetMethod(method) != null);
+            var target = World.All<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(method) != null);
             if (target != null) World.Call(target, method);
             return target != null;
         }

@@ -80,7 +80,7 @@ namespace UnityEngine
         {
             hitInfo = default;
             float nearest = float.MaxValue;
-            foreach (var c in World.Colliders())
+            foreach (var c in World.All<Collider>())
             {
                 float distance = c.RayDistance(origin, direction);
                 if (distance >= 0 && distance < nearest) { nearest = distance; hitInfo.collider = c; }
@@ -101,8 +101,8 @@ namespace UnityEngine
         static AsyncOperation loading;
 
         internal static IEnumerable<GameObject> Active() => objects.Where(g => g.activeInHierarchy).ToList();
-        internal static List<MonoBehaviour> Behaviours() => Active().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
-        internal static List<Collider> Colliders() => Active().SelectMany(g => g.components).OfType<Collider>().ToList();
+        /// <summary>The components of a type on active objects, in creation order.</summary>
+        internal static List<T> All<T>() => Active().SelectMany(g => g.components).OfType<T>().ToList();
 
         /// <summary>Prints a line, time first, unless the scene is being built or the line was printed
         /// in the previous frame.</summary>
@@ -146,9 +146,9 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = 0.02f * Time.timeScale;
             Time.elapsed += Time.deltaTime;
-            foreach (var b in Behaviours().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
+            foreach (var b in All<MonoBehaviour>().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
             StepPhysics();
-            foreach (var b in Behaviours().Where(b => b.started))
+            foreach (var b in All<MonoBehaviour>().Where(b => b.started))
                 if (b.gameObject.activeInHierarchy) Call(b, "Update");
             foreach (var due in invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).ToList())
             {
@@ -161,7 +161,7 @@ namespace UnityEngine
                     routines.Remove(routine);
                     Advance(routine);
                 }
-            foreach (var agent in Active().SelectMany(g => g.components).OfType<NavMeshAgent>()) agent.Walk();
+            foreach (var agent in All<NavMeshAgent>()) agent.Walk();
             Input.pressed.Clear();
             Sweep();
             if (sceneToLoad >= 0) Load();
@@ -194,13 +194,13 @@ namespace UnityEngine
 
         static void StepPhysics()
         {
-            foreach (var body in Active().SelectMany(g => g.components).OfType<Rigidbody>().Where(b => !b.isKinematic))
+            foreach (var body in All<Rigidbody>().Where(b => !b.isKinematic))
             {
                 body.velocity.y -= 9.81f * Time.deltaTime;
                 body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
                 if (Rest(body)) body.velocity = default;
             }
-            var colliders = Colliders();
+            var colliders = All<Collider>();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -246,15 +246,15 @@ namespace UnityEngine
         {
             var t = body.transform;
             var own = body.GetComponent<Collider>();
-            float half = own == null ? 0 : own.size.y / 2, bottom = t.position.y - half, support = 0;
-            foreach (var c in Colliders())
+            var p = t.position;
+            float half = own == null ? 0 : own.size.y / 2, bottom = p.y - half, support = 0;
+            foreach (var c in All<Collider>())
             {
-                var p = t.position;
                 if (c.isTrigger || Within(c.transform, t) || c.transform.position.y >= p.y || p.x < c.Min.x || p.x > c.Max.x || p.z < c.Min.z || p.z > c.Max.z) continue;
                 if (c.Max.y <= bottom + 0.5f && c.Max.y > support) support = c.Max.y;
             }
             if (bottom > support) return false;
-            t.position = new Vector3(t.position.x, support + half, t.position.z);
+            t.position = new Vector3(p.x, support + half, p.z);
             return true;
         }
     }
