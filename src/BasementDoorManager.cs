@@ -37,7 +37,7 @@ public class BasementDoorManager : MonoBehaviour
         if (CnControls.CnInputManager.GetButtonDown("take"))
             {
             print("sol tık");
-            if (objScriptCrowbar.movingObj == "Crowbar" && playerHere == true)
+            if (objScriptCrowbar.movingObj == "Crowbar" && playerHere == true && !woodDestory)
                 {
                 woodDestory= true;
                 desWood1.AddComponent<Rigidbody>();
@@ -62,7 +62,7 @@ public class BasementDoorManager : MonoBehaviour
             {
             playerHere = false;
             }
-        if(openDoor==true && playerHere==true)
+        if(openDoor==true && playerHere==true && padLock.GetComponent<Rigidbody>() == null)
             {
             padLock.AddComponent<Rigidbody>();
             Invoke("goInside",1f);

@@ -45,7 +45,7 @@ public class DoorOpenScript : MonoBehaviour
         if (CnControls.CnInputManager.GetButtonDown("take"))
         {
             print("sol tık");
-            if (objScriptAxe.movingObj == "Axe" && playerHere == true)
+            if (objScriptAxe.movingObj == "Axe" && playerHere == true && !woodDestory)
             {
                 woodDestory= true;
                 desWood1.AddComponent<Rigidbody>();

@@ -31,7 +31,7 @@ public class DoorScript : MonoBehaviour {
         distance = Vector3.Distance(transform.position, pRay.transform.position);
         neighborDistance = Vector3.Distance(transform.position, neighbor.position);
 
-        if (Input.GetKeyDown(KeyCode.E) && distance <= 3.7f && pRay.hit.transform.tag == "Door" && waitBool || waitBool && neighborDistance <= 3f && timer <= 0 || CnControls.CnInputManager.GetButtonDown("take") && distance <= 3.7f && pRay.hit.transform.tag == "Door" && waitBool || waitBool && neighborDistance <= 3f && timer <= 0)
+        if (Input.GetKeyDown(KeyCode.E) && distance <= 3.7f && pRay.hit.transform != null && pRay.hit.transform.tag == "Door" && waitBool || waitBool && neighborDistance <= 3f && timer <= 0 || CnControls.CnInputManager.GetButtonDown("take") && distance <= 3.7f && pRay.hit.transform != null && pRay.hit.transform.tag == "Door" && waitBool || waitBool && neighborDistance <= 3f && timer <= 0)
         {
             timer = 3;
             DoorControl();

@@ -39,7 +39,7 @@ public class Elevator : MonoBehaviour {
         float distance2 = Vector3.Distance(player.transform.position, greenbuttonUp.transform.position);
         float distance3 = Vector3.Distance(player.transform.position, greenbuttonDown.transform.position);
         float distance4 = Vector3.Distance(player.transform.position, engineButton.transform.position);
-        if (CnControls.CnInputManager.GetButtonDown("take") && distance4 < 3 && player.hit.transform.name =="engineButton")
+        if (CnControls.CnInputManager.GetButtonDown("take") && distance4 < 3 && player.hit.transform != null && player.hit.transform.name =="engineButton")
         {
             engineOpen = true;
             engineAudio.SetActive(true);
@@ -52,7 +52,7 @@ public class Elevator : MonoBehaviour {
 
 
 
-            if (distance2 < 3 && CnControls.CnInputManager.GetButtonDown("take") && !elevatorup && player.hit.transform.name == "GreenButtonUp")
+            if (distance2 < 3 && CnControls.CnInputManager.GetButtonDown("take") && !elevatorup && player.hit.transform != null && player.hit.transform.name == "GreenButtonUp")
             {
                 audioSource.PlayOneShot(start, 1f);
                 elevatorup = true;
@@ -62,7 +62,7 @@ public class Elevator : MonoBehaviour {
                 Invoke("movementSound", 0.5f);
             }
 
-            if (distance3 < 3 && CnControls.CnInputManager.GetButtonDown("take") && elevatorup && player.hit.transform.name == "GreenButtonDown")
+            if (distance3 < 3 && CnControls.CnInputManager.GetButtonDown("take") && elevatorup && player.hit.transform != null && player.hit.transform.name == "GreenButtonDown")
             {
                 audioSource.PlayOneShot(start, 1f);
                 elevatorup = false;
@@ -77,7 +77,7 @@ public class Elevator : MonoBehaviour {
 
             float distance = Vector3.Distance(fenceButton.transform.position, player.transform.position);
             Vector3 newPos = new Vector3(-1, fence.transform.position.y, fence.transform.position.z);
-            if (distance < 2 && player.hit.transform.name == fenceButton.transform.name && !fenceopen && CnControls.CnInputManager.GetButtonDown("take"))
+            if (distance < 2 && player.hit.transform != null && player.hit.transform.name == fenceButton.transform.name && !fenceopen && CnControls.CnInputManager.GetButtonDown("take"))
             {
                 fenceopen = true;
             }
@@ -92,7 +92,7 @@ public class Elevator : MonoBehaviour {
 
             Vector3 newpos2 = new Vector3(transform.position.x, 5.22f, transform.position.z);
             buttonDistance = Vector3.Distance(player.transform.position, button.transform.position);
-            if (CnControls.CnInputManager.GetButtonDown("take") && player.hit.transform.name == button.transform.name && buttonDistance < 2 && !elevatorup)
+            if (CnControls.CnInputManager.GetButtonDown("take") && player.hit.transform != null && player.hit.transform.name == button.transform.name && buttonDistance < 2 && !elevatorup)
             {
                 if (transform.position.y < 0.8f && fenceopen)
                 {
@@ -104,7 +104,7 @@ public class Elevator : MonoBehaviour {
                     Invoke("movementSound", 0.5f);
                 }
             }
-            if (CnControls.CnInputManager.GetButtonDown("take") && player.hit.transform.name == button.transform.name && buttonDistance < 2 && elevatorup)
+            if (CnControls.CnInputManager.GetButtonDown("take") && player.hit.transform != null && player.hit.transform.name == button.transform.name && buttonDistance < 2 && elevatorup)
             {
                 if (transform.position.y > 4)
                 {

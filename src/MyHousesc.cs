@@ -37,7 +37,7 @@ public class MyHousesc : MonoBehaviour {
 	void Update () {
         Distance = Vector3.Distance(pRay.transform.position, this.transform.position);
         
-        if (Distance <= 4f && pointUP ) 
+        if (Distance <= 4f && pointUP && pRay.hit.collider != null) 
         {
             Obj obj = pRay.hit.collider.gameObject.GetComponent<Obj>();
 

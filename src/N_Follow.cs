@@ -99,7 +99,7 @@ public class N_Follow : MonoBehaviour {
         }
         else
         {
-            patrolDistance = Vector3.Distance(patrolPointIN[randCount].transform.position, this.transform.position);
+            patrolDistance = Vector3.Distance(patrolPointIN[randCount % patrolPointIN.Length].transform.position, this.transform.position);
         }
         
 
@@ -122,7 +122,7 @@ public class N_Follow : MonoBehaviour {
                 }
             else if (oDoorScript.doorOpen)
             {
-                    this.transform.GetComponent<UnityEngine.AI.NavMeshAgent>().destination = patrolPointIN[randCount].transform.position;
+                    this.transform.GetComponent<UnityEngine.AI.NavMeshAgent>().destination = patrolPointIN[randCount % patrolPointIN.Length].transform.position;
                     this.transform.GetComponent<UnityEngine.AI.NavMeshAgent>().speed = 2f;
                     nAnim.SetTrigger("walk");
             }

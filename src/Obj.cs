@@ -32,7 +32,7 @@ public class Obj : MonoBehaviour {
         {
             hasPlayer = false;
         }
-        if ((hasPlayer && Input.GetKeyDown(KeyCode.E) && playerRay.hit.transform.name == transform.name) && hasPlayer || (hasPlayer && CnControls.CnInputManager.GetButtonDown("take") && playerRay.hit.transform.name == transform.name))
+        if ((hasPlayer && Input.GetKeyDown(KeyCode.E) && playerRay.hit.transform != null && playerRay.hit.transform.name == transform.name) && hasPlayer || (hasPlayer && CnControls.CnInputManager.GetButtonDown("take") && playerRay.hit.transform != null && playerRay.hit.transform.name == transform.name))
         {
             GetComponent<Rigidbody>().isKinematic = true;
             transform.parent = playerCam;

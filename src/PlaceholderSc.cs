@@ -13,10 +13,6 @@ public class PlaceholderSc : MonoBehaviour {
         {
             Added = true;
         }
-        else
-        {
-            Added = false;
-        }
     }
     private void OnTriggerExit(Collider other)
     {

@@ -5,11 +5,12 @@
 using UnityEngine;
 
 public class SkyBoxManager : MonoBehaviour {
-	public Material skybox = RenderSettings.skybox;
-	public Material skybox2 = RenderSettings.skybox;
-	int randCount = Random.Range(0,2);
+	public Material skybox;
+	public Material skybox2;
+	int randCount;
 	// Use this for initialization
 	void Start () {
+		randCount = Random.Range(0,2);
 		if (randCount == 0)
 			{
 			skybox.SetInt ("Rotation", 1);
@@ -17,7 +18,7 @@ public class SkyBoxManager : MonoBehaviour {
 			}
 		else
 			{
-			skybox.SetInt ("Rotation", 1);
+			skybox2.SetInt ("Rotation", 1);
 			RenderSettings.skybox = skybox2;
 			}
 		}

@@ -66,10 +66,20 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            if (typeof(T) == typeof(Rigidbody) && GetComponent<Rigidbody>() != null) return null;
+            if (typeof(T) == typeof(Rigidbody) && GetComponent<Rigidbody>() != null)
+            {
+                World.Say("error: can't add a second Rigidbody to " + name);
+                return null;
+            }
             if (typeof(T) == typeof(Rigidbody)) World.Say(name + " gets a Rigidbody");
-            var component = new T { gameObject = this };
+            // As in Unity, the component exists before its constructor runs, and stays when that throws.
+            var component = (T)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(T));
+            component.gameObject = this;
             components.Add(component);
+            World.constructing = true;
+            try { typeof(T).GetConstructor(Type.EmptyTypes).Invoke(component, null); }
+            catch (System.Reflection.TargetInvocationException e) { World.Say(e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
+            finally { World.constructing = false; }
             return component;
         }
 
@@ -205,7 +215,7 @@ namespace UnityEngine
     public static class Random
     {
         static readonly System.Random generator = new();
-        public static int Range(int min, int max) => generator.Next(min, max);
+        public static int Range(int min, int max) => World.OutsideConstructor("Random.Range", () => generator.Next(min, max));
     }
 
     public static class Mathf
@@ -270,7 +280,7 @@ namespace UnityEngine
     public static class RenderSettings
     {
         static Material sky;
-        public static Material skybox { get => sky; set { World.Say("skybox " + value.name); sky = value; } }
+        public static Material skybox { get => World.OutsideConstructor("RenderSettings.skybox", () => sky); set { World.Say("skybox " + value.name); sky = value; } }
     }
 
     public class Material : Object

@@ -122,6 +122,14 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Report(e.InnerException, owner, method); return null; }
         }
 
+        /// <summary>True while a component's constructor and field initializers run.</summary>
+        internal static bool constructing;
+
+        /// <summary>Gives the value, or throws as Unity does when a constructor or field initializer asks for it.</summary>
+        internal static T OutsideConstructor<T>(string member, Func<T> value) => constructing
+            ? throw new InvalidOperationException(member + " can't be called from a constructor or field initializer; call it in Awake or Start")
+            : value();
+
         static void Report(Exception e, MonoBehaviour owner, string method) =>
             Say($"{e.GetType().Name}: {e.Message} ({owner.GetType().Name}.{method})");
 

@@ -13,6 +13,7 @@ public class DoorTests
         Do("key E", "take");
         Assert.DoesNotContain("InsideDoor animator", Printed);
         Walk("Vertical", 1, 0.75f);
+        TakeLookingAtNothing();
         Do("key E");
         Assert.Equal(1, Count("InsideDoor animator: open"));
         Assert.Equal(1, Count("InsideDoor plays doorSound"));
@@ -49,6 +50,7 @@ public class DoorTests
 
         Walk("Vertical", 1, 0.75f);
         Do("key E", "take");
+        TakeLookingAtNothing();
         Assert.DoesNotContain("FrontDoor animator", Printed);
         Walk("Vertical", -1, 0.75f);
 
@@ -118,5 +120,8 @@ public class DoorTests
         Assert.NotEqual(Position("BasementStart"), Position("Player"));
         Do("wait 1.1");
         Assert.Equal(Position("BasementStart"), Position("Player"));
+        Walk("Vertical", 1, 0.5f);
+        Assert.NotEqual(Position("BasementStart"), Position("Player"));
+        Assert.DoesNotContain("second Rigidbody", Printed);
     }
 }

@@ -12,6 +12,7 @@ public class GunAndElevatorTests
     {
         Start();
         Walk("Horizontal", 1, 6);
+        TakeLookingAtNothing();
         Do("take", "wait");
         Assert.False(Get("Shotgun").activeSelf);
         Assert.True(Get("GunMesh").activeSelf);
@@ -91,7 +92,7 @@ public class GunAndElevatorTests
         Do("take");
         Walk("Horizontal", 1, 8);
         Walk("Vertical", 1, 0.5f);
-        Assert.False(holds[0].Added);
+        Assert.True(holds[0].Added);
     }
 
     [Fact]
@@ -121,6 +122,7 @@ public class GunAndElevatorTests
         Do("take", "wait 1");
         Assert.DoesNotContain("Elevator plays start", Printed);
         Walk("Horizontal", -1, 0.5f);
+        TakeLookingAtNothing();
         Do("take");
         Assert.Contains("Elevator plays engine", Printed);
         Assert.Contains("engineButton animator: interactable", Printed);

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
@@ -25,6 +26,14 @@ public class NeighbourTests
         Until(() => Count("Neighbor animator: walk") == 2, 30);
         Assert.Equal(Target, Agent.destination);
         Assert.True(Vector3.Distance(Target, Position("Neighbor")) > 5);
+
+        // With fewer inside points than outside ones, the door opening still sends it to an inside point.
+        Neighbour.patrolPointIN = Neighbour.patrolPointIN.Take(1).ToArray();
+        typeof(N_Follow).GetField("randCount", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Neighbour, 2);
+        Script<DoorOpenScript>("FrontDoor").doorOpen = true;
+        Do("wait");
+        Assert.DoesNotContain("Exception", Printed);
+        Assert.Equal(Neighbour.patrolPointIN[0].position, Agent.destination);
     }
 
     [Fact]

@@ -39,6 +39,13 @@ static class Play
         Xunit.Assert.True(condition());
     }
 
+    /// <summary>Presses take while looking nearly straight up, where the ray hits nothing; no script may throw.</summary>
+    public static void TakeLookingAtNothing()
+    {
+        Do("axis mY 40", "wait", "axis mY 0", "take", "axis mY -40", "wait", "axis mY 0");
+        Xunit.Assert.DoesNotContain("Exception", Printed);
+    }
+
     public static string Printed => printed.ToString();
     public static int Count(string line) => Printed.Split('\n').Count(l => l.TrimEnd().EndsWith(" " + line));
     public static GameObject Get(string name) => Scenes.Objects[name];

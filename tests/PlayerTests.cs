@@ -47,6 +47,8 @@ public class PlayerTests
     {
         Start();
         Walk("Horizontal", 1, 2);
+        TakeLookingAtNothing();
+        Assert.False(Script<Obj>("Axe").beingCarried);
         Walk("Vertical", -1, 0.25f);
         Do("take");
         Assert.False(Script<Obj>("Axe").beingCarried);
@@ -88,6 +90,9 @@ public class PlayerTests
             Walk("Vertical", -1, 1.4f);
         }
         Assert.Equal(2, Count("MyHouse plays tick"));
+        Do("throw", "wait 1");
+        Walk("Vertical", 1, 0.8f);
+        TakeLookingAtNothing();
     }
 
     [Fact]
