@@ -78,7 +78,7 @@ namespace UnityEngine
             components.Add(component);
             World.constructing = true;
             try { typeof(T).GetConstructor(Type.EmptyTypes).Invoke(component, null); }
-            catch (System.Reflection.TargetInvocationException e) { World.Say(e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
+            catch (System.Reflection.TargetInvocationException e) { World.Report(e.InnerException, component, "constructor"); }
             finally { World.constructing = false; }
             return component;
         }

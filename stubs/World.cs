@@ -130,7 +130,7 @@ namespace UnityEngine
             ? throw new InvalidOperationException(member + " can't be called from a constructor or field initializer; call it in Awake or Start")
             : value();
 
-        static void Report(Exception e, MonoBehaviour owner, string method) =>
+        internal static void Report(Exception e, Component owner, string method) =>
             Say($"{e.GetType().Name}: {e.Message} ({owner.GetType().Name}.{method})");
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator steps) => Advance((owner, steps, 0, 0));
