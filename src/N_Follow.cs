@@ -51,14 +51,14 @@ public class N_Follow : MonoBehaviour {
     /// True while the pursuer is active; a stun makes it false, which disables chasing, catching
     /// and further stuns.
     /// </summary>
-    private bool sick;
+    private bool alive;
     public DoorOpenScript oDoorScript;
     private pausePanelBtn pausepanelBtn;
 
     void Start()
         {
         pausepanelBtn = FindObjectOfType<pausePanelBtn>();
-        sick = true;
+        alive = true;
         oDoorScript = FindObjectOfType<DoorOpenScript>();
         Time.timeScale = 1;
         CaughtPanel.SetActive(false);
@@ -137,7 +137,7 @@ public class N_Follow : MonoBehaviour {
             }
         // The models are checked in order Bunny 5, Frankestein 8, devil 11, so the last active
         // model sets the chase speed.
-        if (distance < 10 && sick == true )
+        if (distance < 10 && alive == true )
         {
             // Plays ActionSong, and openMusic re-arms it only after the clip's length has passed.
             if (musictrue == true)
@@ -173,7 +173,7 @@ public class N_Follow : MonoBehaviour {
                 }
 
             }
-        else if (distance > 10 && nFollowTime > 2 && follow && sick)
+        else if (distance > 10 && nFollowTime > 2 && follow && alive)
             {
             nFollowTime -= Time.deltaTime;
             this.transform.GetComponent<UnityEngine.AI.NavMeshAgent>().destination = player.position;
@@ -203,8 +203,8 @@ public class N_Follow : MonoBehaviour {
             devilObj.SetActive(true);
             FrankesteinObj.SetActive(false);
             }
-        // && binds tighter than ||, so either distance counts as a catch only while sick is true.
-        if (distance < 1.1f && sick || headDistance < 1.2f && sick)
+        // && binds tighter than ||, so either distance counts as a catch only while alive is true.
+        if (distance < 1.1f && alive || headDistance < 1.2f && alive)
             {
             // Plays the catch sound, schedules the time freeze and makes the ReklamScript call
             // once per catch, until RespawnBTN re-arms caughtMusic.
@@ -222,10 +222,10 @@ public class N_Follow : MonoBehaviour {
                 
 
             }
-        if (deadPoint >= 10 && sick)
+        if (deadPoint >= 10 && alive)
             {
             Invoke("NoDead", nFollowTime + 3);
-            sick = false;
+            alive = false;
             this.transform.GetComponent<UnityEngine.AI.NavMeshAgent>().speed = 0;
             print("BEN ÇALIŞYIORUM");
             nAnim.SetTrigger("dead");
@@ -237,7 +237,7 @@ public class N_Follow : MonoBehaviour {
         {
         this.transform.GetComponent<UnityEngine.AI.NavMeshAgent>().speed = 2;
         nAnim.SetTrigger("idle");
-        sick = true;
+        alive = true;
         deadPoint = 0;
         }
     public void timeScale()
